@@ -19,6 +19,7 @@ namespace ConsoleControllerInput
         Triangle,
         BumperLeft,
         BumperRight,
+        Back,
     }
 
     /// <summary>

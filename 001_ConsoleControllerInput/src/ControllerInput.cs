@@ -21,6 +21,7 @@ namespace ConsoleControllerInput
         static KeyCode p1Y = KeyCode.Joystick1Button19;
         static KeyCode p1BumpLeft = KeyCode.Joystick1Button13;
         static KeyCode p1BumpRight = KeyCode.Joystick1Button14;
+        static KeyCode p1Back = KeyCode.Joystick1Button10;
 
         static KeyCode p2Start = KeyCode.Joystick2Button9;
         static KeyCode p2A = KeyCode.Joystick2Button16;
@@ -29,6 +30,7 @@ namespace ConsoleControllerInput
         static KeyCode p2Y = KeyCode.Joystick2Button19;
         static KeyCode p2BumpLeft = KeyCode.Joystick2Button13;
         static KeyCode p2BumpRight = KeyCode.Joystick2Button14;
+        static KeyCode p2Back = KeyCode.Joystick2Button10;
 
         static KeyCode p3Start = KeyCode.Joystick3Button9;
         static KeyCode p3A = KeyCode.Joystick3Button16;
@@ -37,6 +39,7 @@ namespace ConsoleControllerInput
         static KeyCode p3Y = KeyCode.Joystick3Button19;
         static KeyCode p3BumpLeft = KeyCode.Joystick3Button13;
         static KeyCode p3BumpRight = KeyCode.Joystick3Button14;
+        static KeyCode p3Back = KeyCode.Joystick3Button10;
 
         static KeyCode p4Start = KeyCode.Joystick4Button9;
         static KeyCode p4A = KeyCode.Joystick4Button16;
@@ -45,6 +48,7 @@ namespace ConsoleControllerInput
         static KeyCode p4Y = KeyCode.Joystick4Button19;
         static KeyCode p4BumpLeft = KeyCode.Joystick4Button13;
         static KeyCode p4BumpRight = KeyCode.Joystick4Button14;
+        static KeyCode p4Back = KeyCode.Joystick4Button10;
         #endregion
 
         /// <summary>
@@ -107,6 +111,8 @@ namespace ConsoleControllerInput
                     return X(player);
                 case ControllerKey.Triangle:
                     return Y(player);
+                case ControllerKey.Back:
+                    return Back(player);
             }
 
             // Debug.Break pauses play mode in the editor, which makes a bad mapping show up at
@@ -267,6 +273,28 @@ namespace ConsoleControllerInput
                     return p3BumpRight;
                 case ControllerPlayer.Player4:
                     return p4BumpRight;
+                default:
+                    break;
+
+            }
+
+            Debug.LogError("Error: Player does not exist");
+            Debug.Break();
+            return KeyCode.None;
+        }
+
+        static KeyCode Back(ControllerPlayer player)
+        {
+            switch (player)
+            {
+                case ControllerPlayer.Player1:
+                    return p1Back;
+                case ControllerPlayer.Player2:
+                    return p2Back;
+                case ControllerPlayer.Player3:
+                    return p3Back;
+                case ControllerPlayer.Player4:
+                    return p4Back;
                 default:
                     break;
 

@@ -383,7 +383,7 @@ public class AIController : MonoBehaviour {
 					AIPathNode curNode = currentPath.nodePath[currentPath.currentNodeIndex];
 
 					// Non-jump nodes do nothing here, so the AI stays put at them.
-					if(curNode.type == AIPathNodeType.Jump)
+					if(curNode.type == NodeType.Jump)
 					{
 						//use the velocity to calculate the jump
 						StartJump(curNode.jumpVelocity);

@@ -27,9 +27,9 @@ public class Camp : MonoBehaviour
                     curHealTime = HealTime;
                     //heal
                     for (int i = 0; i < playersInFire.Count; i++) {
-                        // Every Ok player costs one meat per tick, so the meat count can fall
+                        // Every Alive player costs one meat per tick, so the meat count can fall
                         // below zero within one tick.
-                        if (playersInFire [i].playerState == STATE.Ok) {
+                        if (playersInFire [i].playerState == PlayerState.Alive) {
                             playersInFire [i].HealPlayer ();
                             resourceManager.DecreaseResource (ResourceType.meat, 1);
                         }

@@ -174,28 +174,28 @@ public class GameController : MonoBehaviour
 			audio.PlayOneShot (fxStart);
 			Debug.Log ("Player 2 signed in");
 		}
-		if (ConsoleControllerInput.ControllerInput.GetKeyDown (ControllerKey.A, ControllerPlayer.P1) && !currentGame.Player1Active) {
+		if (ConsoleControllerInput.ControllerInput.GetKeyDown (ControllerKey.A, ControllerPlayer.Player1) && !currentGame.Player1Active) {
 			currentGame.Player1Active = true;
 			currentGame.totalPlayers += 1;
 			Player1StartText.text = "Ready!";
 			audio.PlayOneShot (fxStart);
 			Debug.Log ("Player 1 signed in");
 		}
-		if (ConsoleControllerInput.ControllerInput.GetKeyDown (ControllerKey.A, ControllerPlayer.P2) && !currentGame.Player2Active) {
+		if (ConsoleControllerInput.ControllerInput.GetKeyDown (ControllerKey.A, ControllerPlayer.Player2) && !currentGame.Player2Active) {
 			currentGame.Player2Active = true;
 			currentGame.totalPlayers += 1;
 			Player2StartText.text = "Ready!";
 			audio.PlayOneShot (fxStart);
 			Debug.Log ("Player 2 signed in");
 		}
-		if (ConsoleControllerInput.ControllerInput.GetKeyDown (ControllerKey.A, ControllerPlayer.P3) && !currentGame.Player3Active) {
+		if (ConsoleControllerInput.ControllerInput.GetKeyDown (ControllerKey.A, ControllerPlayer.Player3) && !currentGame.Player3Active) {
 			currentGame.Player3Active = true;
 			currentGame.totalPlayers++;
 			Player3StartText.text = "Ready!";
 			audio.PlayOneShot (fxStart);
 			Debug.Log ("Player 3 signed in");
 		}
-		if (ConsoleControllerInput.ControllerInput.GetKeyDown (ControllerKey.A, ControllerPlayer.P4) && !currentGame.Player4Active) {
+		if (ConsoleControllerInput.ControllerInput.GetKeyDown (ControllerKey.A, ControllerPlayer.Player4) && !currentGame.Player4Active) {
 			currentGame.Player4Active = true;
 			currentGame.totalPlayers++;
 			Player4StartText.text = "Ready!";
@@ -209,8 +209,8 @@ public class GameController : MonoBehaviour
 		for (int i = 0; i < 4; i++) {
 			// All three buttons must go down on the same frame, as GetKeyDown only fires on the
 			// press frame.
-			if (ControllerInput.GetKeyDown (ControllerKey.LB, (ControllerPlayer)i) &&
-				ControllerInput.GetKeyDown (ControllerKey.RB, (ControllerPlayer)i) &&
+			if (ControllerInput.GetKeyDown (ControllerKey.BumperLeft, (ControllerPlayer)i) &&
+				ControllerInput.GetKeyDown (ControllerKey.BumperRight, (ControllerPlayer)i) &&
 				ControllerInput.GetKeyDown (ControllerKey.Back, (ControllerPlayer)i)) {
 				Application.LoadLevel ("Game");
 			}
