@@ -282,9 +282,9 @@ public static class GameScene
 		hornAttack.fxTriAttack = new AudioClip ();
 		hornAttack.blood = blood;
 		tri.attackCol = horn;
-		GameObject armour = Obj ("Armour", tri.gameObject, 0f, 8f);
+		GameObject armour = Obj ("Armour", tri.gameObject, 0f, 12f);
 		armour.tag = "Armour";
-		Box (armour, 24f, 6f, true);
+		Box (armour, 24f, 8f, true);
 		spawns.triObj = tri.gameObject;
 
 		spawns.passiveCreature = Creature ("PassiveCreature", AIType.Passive, 16f, 12f, 1, blood, deathFX, gib, meat).gameObject;

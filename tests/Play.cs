@@ -12,6 +12,9 @@ public static class Play
 {
 	public static void Load ()
 	{
+		for (int pad = 1; pad <= 4; pad++) {
+			Engine.SetAxis ("Horizontal" + pad, 0f);
+		}
 		Engine.AddLevel ("Game", GameScene.Build);
 		Engine.LoadLevel ("Game");
 	}
@@ -24,18 +27,61 @@ public static class Play
 	}
 
 	/// <summary>
-	/// Player 1 joins by Space and, if asked, player 2 by RightShift; play begins.
+	/// Player 1 joins by Space and, if asked, player 2 by RightShift; play begins with no birds.
 	/// </summary>
 	public static void Start (bool twoPlayers = false)
 	{
 		Load ();
+		BirdSpawnController.instance.maxSpawns = 0;
 		Type (twoPlayers ? "press Space RightShift\nwait 7" : "press Space\nwait 7");
+	}
+
+	/// <summary>
+	/// Runs frames until the condition holds, for at most the given seconds.
+	/// </summary>
+	public static void WaitFor (Func<bool> condition, float seconds)
+	{
+		for (float t = 0f; t < seconds && !condition (); t += Time.deltaTime) {
+			Engine.Step ();
+		}
 	}
 
 	public static T Find<T> (string name) where T : Component
 	{
 		GameObject obj = Engine.SceneObjects ().Find (o => o.name == name);
 		return obj == null ? null : obj.GetComponent<T> ();
+	}
+
+	public static PlayerController Player (int number)
+	{
+		return Find<PlayerController> ("Player" + number + "(Clone)");
+	}
+
+	/// <summary>
+	/// Health as the panel shows it; the bar stays hidden until the first hit.
+	/// </summary>
+	public static float Health (PlayerController player)
+	{
+		PlayerGuiController gui = player.playerGui;
+		return gui.HealthBarRoot.activeSelf ? gui.HeathBarObj.transform.localScale.x * 50f : 100f;
+	}
+
+	public static void MoveTo (Component obj, float x, float y)
+	{
+		obj.transform.position = new Vector3 (x, y);
+	}
+
+	/// <summary>
+	/// A creature as SpawnController makes one, entering by a node where it stands.
+	/// </summary>
+	public static AIController Spawn (GameObject prefab, float x)
+	{
+		GameObject creature = UnityEngine.Object.Instantiate (prefab, new Vector3 (x, 20f), Quaternion.identity) as GameObject;
+		GameObject here = new GameObject ("Here");
+		here.transform.position = new Vector3 (x, 18f);
+		AIController ai = creature.GetComponent<AIController> ();
+		ai.NewSpawn (here, EnvironmentController.instance.GroundPlatform [0]);
+		return ai;
 	}
 
 	public static int Count (string name)
