@@ -28,6 +28,24 @@ public class GameControllerTests
 	}
 
 	[Fact]
+	public void HostLoadsTheSceneAndPlaysTypedLines ()
+	{
+		System.IO.TextReader input = System.Console.In;
+		System.Console.SetIn (new System.IO.StringReader ("press RightShift\nwait 7\nshow Player2\nshow Player1\nbogus"));
+		string output;
+		try {
+			output = Play.Output (Program.Main);
+		} finally {
+			System.Console.SetIn (input);
+		}
+		Assert.Contains ("Player 2 signed in", output);
+		Assert.Contains ("Player2(Clone) (-20.0, 22.0, 0.0)", output);
+		Assert.Contains ("PlayerController: controllerPlayer=Player2 playerState=Alive", output);
+		Assert.DoesNotContain ("Player1(Clone)", output);
+		Assert.Contains ("commands: press KEY...", output);
+	}
+
+	[Fact]
 	public void RestartChordReloadsOnlyWhenAllThreeGoDownTogether ()
 	{
 		Play.Start ();
