@@ -29,7 +29,13 @@ public class PlayerTests
 
 		player.TakeDamage (30);
 		Assert.Equal (70f, Play.Health (player), 2);
+		GameObject wood = ResourceManager.instance.spawners [0].GetComponent<ResourceSpawner> ().resources [0];
+		Resource carried = (Object.Instantiate (wood, player.transform.position, Quaternion.identity) as GameObject).GetComponent<Resource> ();
+		Play.Type ("wait 0.1\npress Joystick1Button17");
+		Assert.True (carried.isHeld);
 		player.TakeDamage (80);
+		Assert.False (carried.isHeld);
+		Assert.Null (carried.transform.parent);
 		Assert.Equal (PlayerState.Down, player.playerState);
 		Assert.Equal (PlayerAction.die, player.playerSprite.curAction);
 		Assert.True (player.playerGui.ReviveBarRoot.activeSelf);

@@ -112,11 +112,6 @@ namespace UnityEngine
 			rotation.angle = z;
 			return rotation;
 		}
-
-		public override string ToString ()
-		{
-			return string.Format ("(0, 0, {0:F1})", angle);
-		}
 	}
 
 	public struct Color

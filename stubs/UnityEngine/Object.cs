@@ -55,11 +55,6 @@ namespace UnityEngine
 		{
 			return !(a == b);
 		}
-
-		public static implicit operator bool (Object obj)
-		{
-			return obj != null;
-		}
 	}
 
 	public enum SendMessageOptions
@@ -186,11 +181,6 @@ namespace UnityEngine
 		public T GetComponent<T> () where T : Component
 		{
 			return gameObject.GetComponent<T> ();
-		}
-
-		public void SendMessage (string methodName, object value)
-		{
-			gameObject.SendMessage (methodName, value);
 		}
 	}
 

@@ -54,14 +54,10 @@ namespace UnityEngine
 
 	public class Collision2D
 	{
-		public Collider2D collider;
-		public GameObject gameObject;
 		public Transform transform;
 
 		internal Collision2D (Collider2D other)
 		{
-			collider = other;
-			gameObject = other.gameObject;
 			transform = other.transform;
 		}
 	}
