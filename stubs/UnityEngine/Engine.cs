@@ -46,7 +46,6 @@ namespace UnityEngine
 			destroys.Clear ();
 			Physics2D.Reset ();
 			pendingLevel = null;
-			Time.deltaTime = 0.02f;
 			loading = true;
 			levels [name] ();
 			loading = false;

@@ -6,9 +6,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	/// <summary>
+	/// The host runs frames of a fixed 0.02 s.
+	/// </summary>
 	public static class Time
 	{
-		public static float deltaTime { get; internal set; }
+		public static float deltaTime {
+			get { return 0.02f; }
+		}
+
 		public static float time { get; internal set; }
 	}
 
