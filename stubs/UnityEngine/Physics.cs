@@ -189,12 +189,13 @@ namespace UnityEngine
 			}
 
 			HashSet<(Collider2D, Collider2D)> nowOverlapping = new HashSet<(Collider2D, Collider2D)> ();
+			Rigidbody2D[] bodies = colliders.ConvertAll (col => col.attachedRigidbody).ToArray ();
+			Bounds[] bounds = colliders.ConvertAll (col => col.bounds).ToArray ();
 			for (int i = 0; i < colliders.Count; i++) {
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider2D a = colliders [i], b = colliders [j];
-					Rigidbody2D bodyA = a.attachedRigidbody, bodyB = b.attachedRigidbody;
-					if ((a.isTrigger || b.isTrigger) && (bodyA != null || bodyB != null) && bodyA != bodyB &&
-					    !Ignored (a, b) && Overlap (a.bounds, b.bounds)) {
+					if ((a.isTrigger || b.isTrigger) && ((object)bodies [i] != null || (object)bodies [j] != null) &&
+					    (object)bodies [i] != bodies [j] && !Ignored (a, b) && Overlap (bounds [i], bounds [j])) {
 						nowOverlapping.Add ((a, b));
 					}
 				}
