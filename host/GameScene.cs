@@ -18,7 +18,7 @@ public static class GameScene
 		deathFX.AddComponent<MatOff> ();
 		GameObject gib = Pickup ("Gib", 4f);
 		gib.tag = "Untagged";
-		GameObject meat = Resource ("Meat", ResourceType.meat);
+		GameObject meat = ResourcePrefab ("Meat", ResourceType.meat);
 
 		BuildGame (blood);
 		BuildDayCycle ();
@@ -73,7 +73,7 @@ public static class GameScene
 		return pickup;
 	}
 
-	static GameObject Resource (string name, ResourceType type)
+	static GameObject ResourcePrefab (string name, ResourceType type)
 	{
 		GameObject resource = Pickup (name, 8f);
 		resource.AddComponent<Resource> ().resourceType = type;
@@ -377,8 +377,8 @@ public static class GameScene
 			manager.nodes [i] = Obj ("ResourceNode", null, places [i, 0], places [i, 1]).AddComponent<ResourceNode> ();
 		}
 		manager.spawners = new GameObject[] {
-			Spawner ("Tree", Resource ("Wood", ResourceType.wood), Resource ("Leaf", ResourceType.leaf)),
-			Spawner ("Rock", Resource ("Stone", ResourceType.stone))
+			Spawner ("Tree", ResourcePrefab ("Wood", ResourceType.wood), ResourcePrefab ("Leaf", ResourceType.leaf)),
+			Spawner ("Rock", ResourcePrefab ("Stone", ResourceType.stone))
 		};
 		manager.curSpawners = new System.Collections.Generic.List<GameObject> ();
 
