@@ -47,6 +47,8 @@ public class PanelAndSpriteTests
 		sprite.CarryItem ();
 		Play.Type ("wait 0.1");
 		Assert.InRange (System.Array.IndexOf (sprite.carrySprites, sprite.rend.sprite), 9, 14);
+		sprite.SetAction (PlayerAction.idle);
+		Assert.Same (sprite.carrySprites [8], sprite.rend.sprite);
 
 		sprite.SetWeapon (EquippedItem.Bow);
 		sprite.SetAction (PlayerAction.attack);

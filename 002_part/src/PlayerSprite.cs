@@ -118,8 +118,8 @@ public class PlayerSprite : MonoBehaviour
                 if (frameCount == 0)
                 {
                     // Each facing holds 11 frames in a weapon sheet: 0 idle, 1 to 6 walk, 7 jump,
-                    // 8 to 10 attack; left idle is 11.
-                    rend.sprite = sprites[0 + moveDirection * 11];
+                    // 8 to 10 attack; left idle is 11, or 8 in a carry sheet.
+                    rend.sprite = sprites[0 + moveDirection * (carryResource ? 8 : 11)];
                 }
 
                 break;
