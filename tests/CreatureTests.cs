@@ -76,6 +76,7 @@ public class CreatureTests
 		Assert.False (raptor == null);
 
 		raptor.TakeDamage (1);
+		raptor.TakeDamage (1);
 		Play.Type ("wait 0.02");
 		Assert.True (raptor == null);
 		Assert.Equal (raptor.gibs.Length + 5, Play.Count ("Gib(Clone)"));

@@ -556,8 +556,8 @@ public class AIController : MonoBehaviour {
 	{
 		health -= damage;
 
-		// Health may go below zero; any value at or under zero kills.
-		if (health <= 0)
+		// Health may go below zero; any value at or under zero kills, once.
+		if (health <= 0 && state != AIState.Dead)
 		{
 			Debug.Log("Dead..");
 			state = AIState.Dead;

@@ -130,7 +130,8 @@ public class BirdController : MonoBehaviour {
 	{
 		health -= damage;
 		
-		if (health <= 0)
+		// Only the hit that takes health to zero kills, so Dead runs once.
+		if (health <= 0 && health + damage > 0)
 		{
 			Dead();
 		}
