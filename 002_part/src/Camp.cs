@@ -27,9 +27,8 @@ public class Camp : MonoBehaviour
                     curHealTime = HealTime;
                     //heal
                     for (int i = 0; i < playersInFire.Count; i++) {
-                        // Every Alive player costs one meat per tick, so the meat count can fall
-                        // below zero within one tick.
-                        if (playersInFire [i].playerState == PlayerState.Alive) {
+                        // Every Alive player costs one meat per tick, while meat is left.
+                        if (playersInFire [i].playerState == PlayerState.Alive && resourceManager.CurrentCount (ResourceType.meat) > 0) {
                             playersInFire [i].HealPlayer ();
                             resourceManager.DecreaseResource (ResourceType.meat, 1);
                         }
