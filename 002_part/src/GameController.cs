@@ -207,11 +207,10 @@ public class GameController : MonoBehaviour
 	public void Restart ()
 	{
 		for (int i = 0; i < 4; i++) {
-			// All three buttons must go down on the same frame, as GetKeyDown only fires on the
-			// press frame.
-			if (ControllerInput.GetKeyDown (ControllerKey.BumperLeft, (ControllerPlayer)i) &&
-				ControllerInput.GetKeyDown (ControllerKey.BumperRight, (ControllerPlayer)i) &&
-				ControllerInput.GetKeyDown (ControllerKey.Back, (ControllerPlayer)i)) {
+			// All three buttons held at once restart, in any order.
+			if (ControllerInput.GetKey (ControllerKey.BumperLeft, (ControllerPlayer)i) &&
+				ControllerInput.GetKey (ControllerKey.BumperRight, (ControllerPlayer)i) &&
+				ControllerInput.GetKey (ControllerKey.Back, (ControllerPlayer)i)) {
 				Application.LoadLevel ("Game");
 			}
 		}
