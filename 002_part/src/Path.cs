@@ -208,7 +208,10 @@ public class Path
 			//find specific nodes with the jumpdown from platform eqaul the current platform the velociraptor is on
 
 			System.Collections.Generic.List<AIPathNode> tempJumpNodes = new System.Collections.Generic.List<AIPathNode>();
-			Debug.Log(closestPlatformComp.JumpDownNodes[0].jumpDownFromPlatform.name +"  and  "+curPlatformPosOn.name);
+			if(closestPlatformComp.JumpDownNodes.Length > 0)
+			{
+				Debug.Log(closestPlatformComp.JumpDownNodes[0].jumpDownFromPlatform.name +"  and  "+curPlatformPosOn.name);
+			}
 			for(int i=0; i<closestPlatformComp.JumpDownNodes.Length; i++)
 			{
 					// Only drop nodes that start from the platform the AI is on are usable, so the
