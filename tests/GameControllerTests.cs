@@ -53,7 +53,7 @@ public class GameControllerTests
 		Play.Type ("press Joystick2Button13 Joystick2Button14\nhold Joystick2Button10\nwait 0.1\nrelease Joystick2Button10");
 		Assert.Same (game, GameController.instance);
 
-		Play.Type ("hold Joystick2Button13\nhold Joystick2Button14\nwait 0.1\npress Joystick2Button10\nrelease Joystick2Button13\nrelease Joystick2Button14");
+		Play.Type ("press Joystick2Button13 Joystick2Button14 Joystick2Button10");
 		Assert.NotSame (game, GameController.instance);
 		Assert.True (game == null);
 		Assert.Equal (GameState.Menu, GameController.instance.gameState);

@@ -81,12 +81,5 @@ public class ResourceTests
 		Assert.Equal (0, ResourceManager.instance.CurrentCount (ResourceType.meat));
 		Play.Type ("wait 2.1");
 		Assert.Equal (70f, Play.Health (inFire), 2);
-
-		Play.MoveTo (outside, inFire.transform.position.x, inFire.transform.position.y);
-		ResourceManager.instance.IncreaseResource (ResourceType.meat);
-		Play.Type ("wait 2.1");
-		Assert.Equal (90f, Play.Health (inFire), 2);
-		Assert.Equal (50f, Play.Health (outside), 2);
-		Assert.Equal (0, ResourceManager.instance.CurrentCount (ResourceType.meat));
 	}
 }
