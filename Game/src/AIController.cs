@@ -294,7 +294,7 @@ public class AIController : MonoBehaviour {
 			//we only want x value
 			if(Mathf.Abs(differenceAmount) > moveStopOffset)
 			{
-				Vector3 newVelocity = (Vector3)rigidbody2D.velocity;
+				Vector3 newVelocity = rigidbody2D.velocity;
 				//to target
 				if (differenceAmount > 0) 
 				{
@@ -322,7 +322,7 @@ public class AIController : MonoBehaviour {
 						animator.SetTrigger("left");
 					}
 
-					rigidbody2D.velocity = (Vector2)newVelocity;
+					rigidbody2D.velocity = newVelocity;
 				}
 				else if (differenceAmount < 0) 
 				{
@@ -347,7 +347,7 @@ public class AIController : MonoBehaviour {
 						animator.SetTrigger("right");
 					}
 
-					rigidbody2D.velocity = (Vector2)newVelocity;
+					rigidbody2D.velocity = newVelocity;
 				}
 
 			}

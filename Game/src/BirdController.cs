@@ -64,7 +64,7 @@ public class BirdController : MonoBehaviour {
 		//we only want x value
 		if(Mathf.Abs(differenceAmount) > moveStopOffset)
 		{
-			Vector3 newVelocity = (Vector3)rigidbody2D.velocity;
+			Vector3 newVelocity = rigidbody2D.velocity;
 			//to target
 			if (differenceAmount > 0) 
 			{
@@ -78,7 +78,7 @@ public class BirdController : MonoBehaviour {
 				
 				animator.SetBool("isLeft", true);
 
-				rigidbody2D.velocity = (Vector2)newVelocity;
+				rigidbody2D.velocity = newVelocity;
 			}
 			else if (differenceAmount < 0) 
 			{
@@ -91,7 +91,7 @@ public class BirdController : MonoBehaviour {
 
 				animator.SetBool("isLeft", false);
 				
-				rigidbody2D.velocity = (Vector2)newVelocity;
+				rigidbody2D.velocity = newVelocity;
 			}
 		}
 		else

@@ -77,7 +77,7 @@ public class Path
 			/// 
 			int differenceCount = 0;
 			bool jumpUp = false;
-			if ((int)targetHeight> (int)curHeight) 
+			if (targetHeight > curHeight) 
 			{
 				// One node per level crossed, e.g. Ground(0) to Level2(2) gives two jump nodes.
 				differenceCount = (int)targetHeight - (int)curHeight;
