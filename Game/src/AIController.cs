@@ -480,12 +480,12 @@ public class AIController : MonoBehaviour {
 					PlayerController curPlayer = potentialTargetArray[i].GetComponent<PlayerController>();
 					if(curPlayer.playerState != PlayerState.Down)
 					{
-						float prevDistance = Vector3.Distance(transform.position,potentialTargetArray[i].transform.position);
+						float newDistance = Vector3.Distance(transform.position,potentialTargetArray[i].transform.position);
 						
-						if (prevDistance < distance) 
+						if (newDistance < distance) 
 						{
 							chosenTarget = potentialTargetArray[i]; 
-							distance = prevDistance;
+							distance = newDistance;
 						}
 					}
 

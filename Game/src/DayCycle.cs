@@ -132,16 +132,16 @@ public class DayCycle : MonoBehaviour
 	{
 		int curTime = (periodCount * 360) + (int)(360f * (1f - (dayTimer / fadeSpeed)));
 
-		int min = curTime / 60;
-		int sec = curTime % 60;
+		int hour = curTime / 60;
+		int minute = curTime % 60;
 
-		string hourString = min.ToString ();
-		string minuteString = sec.ToString ();
+		string hourString = hour.ToString ();
+		string minuteString = minute.ToString ();
 
-		if (min < 10) {
+		if (hour < 10) {
 			hourString = "0" + hourString;
 		}
-		if (sec < 10) {
+		if (minute < 10) {
 			minuteString = "0" + minuteString;
 		}
 
