@@ -98,7 +98,7 @@ public class Path
 
 				//get the current +1 of the height
 				//eg...if ground then level 1 
-				HeightLevel nextHeightLev = HeightLevel.Ground;;
+				HeightLevel nextHeightLev = HeightLevel.Ground;
 				if(jumpUp)
 				{
 					// Steps one level at a time from the AI's start height, so node i lands on
