@@ -12,7 +12,7 @@ public class PlatformIgnore : MonoBehaviour
     /// <summary>
     /// Layer 9 is treated as the one-way platform layer.
     /// </summary>
-    int li_Platform = 9;
+    int platformLayer = 9;
 
     void Update()
     {
@@ -20,11 +20,11 @@ public class PlatformIgnore : MonoBehaviour
         // Moving down turns platform collision on so the object lands on top.
         if (yPos < lastHeight)
         {
-            Physics2D.IgnoreLayerCollision(gameObject.layer, li_Platform, false);
+            Physics2D.IgnoreLayerCollision(gameObject.layer, platformLayer, false);
         }
         else if (yPos > lastHeight + 3f)
         {
-            Physics2D.IgnoreLayerCollision(gameObject.layer, li_Platform, true);
+            Physics2D.IgnoreLayerCollision(gameObject.layer, platformLayer, true);
         }
         lastHeight = yPos;
         

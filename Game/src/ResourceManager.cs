@@ -135,8 +135,8 @@ public class ResourceManager : MonoBehaviour
                 GameObject newObj = Instantiate (spawners [Random.Range (0, spawners.Length)], availableSpawnNodes [rand].transform.position, Quaternion.identity) as GameObject;
                 // The node is marked taken so later calls skip it; RemoveSpawner only drops it
                 // from the list.
-                availableSpawnNodes [rand].GetComponent<ResourceNode> ().hasSpawner = true;
-                newObj.GetComponent<ResourceSpawner> ().InitResource (this.GetComponent<ResourceManager> (), availableSpawnNodes [rand]);
+                availableSpawnNodes [rand].hasSpawner = true;
+                newObj.GetComponent<ResourceSpawner> ().InitResource (this, availableSpawnNodes [rand]);
                 curSpawners.Add (newObj);
             }
         }
