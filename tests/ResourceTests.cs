@@ -42,6 +42,10 @@ public class ResourceTests
 	{
 		Play.Start ();
 		PlayerController player = Play.Player (1);
+		Object.Instantiate (WoodPrefab (), new Vector3 (-40f, 30f), Quaternion.identity);
+		Play.Type ("wait 10.2");
+		Assert.Equal ("", player.playerGui.playerText.text);
+
 		GameObject wood = Object.Instantiate (WoodPrefab (), new Vector3 (-40f, 30f), Quaternion.identity) as GameObject;
 		Play.Type ("wait 0.2");
 		Assert.Equal ("PickUp", player.playerGui.playerText.text);

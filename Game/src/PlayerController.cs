@@ -333,7 +333,8 @@ public class PlayerController : MonoBehaviour
     {
         creaturesInReach.Remove (col.gameObject);
         spawnersInReach.Remove (col.gameObject);
-        resourcesInReach.Remove (col.GetComponent<Resource> ());
+        // A destroyed resource no longer has its component to look up, so it goes as null.
+        resourcesInReach.RemoveAll (resource => resource == null || resource.gameObject == col.gameObject);
         playersInReach.Remove (col.GetComponent<PlayerController> ());
         if (openTable != null && col.gameObject == openTable.gameObject) {
             openTable.CloseTable ();
